@@ -40,6 +40,7 @@ namespace Tabs4MDI
         void SelectTab(string key, bool topMost);
         void MoveTabToOtherView(string key);
         IEnumerable<string> Tabs(PanelId panel);
+        void RevertChanges();
 
         void Show();
         void Close();
