@@ -216,11 +216,13 @@ namespace Tabs4MDI {
 
       UpdateSidebar(true);
 
+      // The sidebar gets its width before the presenter fits the windows into the views.
+      sidePanel.Size = new Size(Properties.Settings.Default.SidebarWidth, sidePanel.Size.Height);
+
       m_presenter = m_presenterFactory.Create(this, m_mdiParentHwnd, m_windowManagement);
 
       m_windowManagement.MakeWindowChildWindow(Handle);
 
-      sidePanel.Size = new Size(Properties.Settings.Default.SidebarWidth, sidePanel.Size.Height);
       // bug workaround: we can only set SplitterDistance after the form is shown and not when we created it.
       splitContainer.SplitterDistance = (int)(splitContainer.Width * (Properties.Settings.Default.ViewRatio / 100.0));
       // Hook the handler only after the initial distance is set; otherwise setting it would save

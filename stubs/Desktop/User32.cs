@@ -99,14 +99,28 @@ namespace Desktop
             RegisterUser32(name, Marshal.GetFunctionPointerForDelegate(function));
         }
 
+        // Mono gives a form a new handle when it changes its parent; Windows keeps it. The handle
+        // the program knows stays the window's handle here.
+        static readonly Dictionary<IntPtr, Control> knownHandles = new Dictionary<IntPtr, Control>();
+
+        static void KeepHandle(Control control)
+        {
+            if (!knownHandles.ContainsValue(control))
+                knownHandles[control.Handle] = control;
+        }
+
         static Control Find(IntPtr hwnd)
         {
-            return hwnd == IntPtr.Zero ? null : Control.FromHandle(hwnd);
+            Control control;
+            return hwnd == IntPtr.Zero ? null : knownHandles.TryGetValue(hwnd, out control) ? control : Control.FromHandle(hwnd);
         }
 
         static IntPtr Handle(Control control)
         {
-            return control == null ? IntPtr.Zero : control.Handle;
+            if (control == null)
+                return IntPtr.Zero;
+            IntPtr known = knownHandles.FirstOrDefault(pair => pair.Value == control).Key;
+            return known != IntPtr.Zero ? known : control.Handle;
         }
 
         static List<Control> TopLevelWindows()
@@ -135,7 +149,7 @@ namespace Desktop
             Delegate callback = Marshal.GetDelegateForFunctionPointer(proc, typeof(EnumWindowsFunction));
             foreach (Control window in windows.ToList())
             {
-                if (!Convert.ToBoolean(callback.DynamicInvoke(window.Handle, param)))
+                if (!Convert.ToBoolean(callback.DynamicInvoke(Handle(window), param)))
                     return 0;
             }
             return 1;
@@ -154,7 +168,7 @@ namespace Desktop
         {
             IEnumerable<Control> children = parent == IntPtr.Zero ? TopLevelWindows() : Find(parent).Controls.Cast<Control>();
             if (after != IntPtr.Zero)
-                children = children.SkipWhile(child => child.Handle != after).Skip(1);
+                children = children.SkipWhile(child => Handle(child) != after).Skip(1);
             Control found = children.FirstOrDefault(child =>
                 (className == null || string.Equals(child.GetType().Name, className, StringComparison.OrdinalIgnoreCase)) &&
                 (title == null || child.Text == title));
@@ -213,6 +227,7 @@ namespace Desktop
             Control parent = window.Parent;
             if ((flags & SWP_FRAMECHANGED) != 0 && parent != null && (window as Form)?.FormBorderStyle > FormBorderStyle.None)
             {
+                KeepHandle(window);
                 int position = parent.Controls.GetChildIndex(window);
                 parent.Controls.Remove(window);
                 parent.Controls.Add(window);
@@ -273,9 +288,9 @@ namespace Desktop
             {
                 foreach (Control window in new[] { top }.Concat(Descendants(top)))
                 {
-                    windows[window.Handle] = new WindowState { Text = window.Text, Visible = window.Visible, Bounds = ScreenBounds(window), ProcessId = ProcessId(window) };
+                    windows[Handle(window)] = new WindowState { Text = window.Text, Visible = window.Visible, Bounds = ScreenBounds(window), ProcessId = ProcessId(window) };
                     if (window.Focused)
-                        focus = window.Handle;
+                        focus = Handle(window);
                 }
             }
             return windows;
@@ -351,11 +366,16 @@ namespace Desktop
         {
             Control window = Find(hwnd);
             IntPtr old = Handle(window.Parent);
+            bool visible = window.Visible;
+            KeepHandle(window);
             Form form = window as Form;
             if (form != null)
                 form.TopLevel = false;
             Find(parent).Controls.Add(window);
             window.SendToBack();
+            // Mono hides a form that stops being top-level. Shown again later, so that a form that
+            // calls this from its Shown handler doesn't see Shown once more.
+            window.BeginInvoke((Action)(() => window.Visible = visible));
             return old;
         }
     }
