@@ -126,7 +126,6 @@ namespace Tabs4MDI.Tests
 
         public static bool Fits(TabForm form, PanelId panel, Form window)
         {
-            Console.WriteLine("FIT " + panel + " " + (Tab(form, panel, window) != null) + " " + OnScreen(window) + " " + ViewArea(form, panel));
             return Tab(form, panel, window) != null && OnScreen(window) == ViewArea(form, panel);
         }
 
@@ -145,7 +144,6 @@ namespace Tabs4MDI.Tests
             Stopwatch watch = Stopwatch.StartNew();
             while (!condition())
             {
-                if (watch.ElapsedMilliseconds > 5000) Process.Start("import", "-window root /tmp/timeout.png").WaitForExit();
                 Assert.True(watch.ElapsedMilliseconds < 5000, "timed out");
                 Application.DoEvents();
                 Thread.Sleep(10);

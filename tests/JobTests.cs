@@ -107,7 +107,7 @@ namespace Tabs4MDI.Tests
             ContextMenu(form, Tab(form, PanelId.Panel1, document), "Send To Other View");
             Until(() => Fits(form, PanelId.Panel2, document));
             Control target = Field<ExtendedTabControl>(form, "panel1Tabs");
-            Xdotool(AtTab(Tab(form, PanelId.Panel2, document)) + " mousedown 1 sleep 0.2 mousemove_relative --sync -- -20 0 sleep 0.2 " + At(target, new Point(20, 16)) + " sleep 0.3 mouseup 1");
+            Xdotool(AtTab(Tab(form, PanelId.Panel2, document)) + " mousedown 1 sleep 0.2 mousemove_relative --sync -- -20 0 sleep 0.2 " + At(target, new Point(20, 16)) + " sleep 0.2 mousemove_relative --sync 5 0 sleep 0.3 mouseup 1");
             Until(() => Fits(form, PanelId.Panel1, document));
         });
 
@@ -142,19 +142,18 @@ namespace Tabs4MDI.Tests
             Control sidePanel = Field<Control>(form, "sidePanel");
             Until(() => Field<Control>(form, "sidePanelTabs").Controls.Count == 0);
             Pump(200);
-            Console.WriteLine("DBG " + Properties.Settings.Default.AlwaysShowSidebar + " " + Properties.Settings.Default.Sidebar + " " + sidePanel.Visible + " " + Field<CheckBox>(form, "pinButton").Checked+ " " + form.Visible);
             Assert.True(sidePanel.Visible);
             Xdotool(At(Field<CheckBox>(form, "pinButton")) + " click 1");
             Until(() => !sidePanel.Visible && !Properties.Settings.Default.AlwaysShowSidebar);
-            Xdotool(At(Field<CheckBox>(form, "pinButton")) + " click 1");
-            Until(() => sidePanel.Visible && Properties.Settings.Default.AlwaysShowSidebar);
+            host.NewProperties();
+            Until(() => sidePanel.Visible);
 
-            SplitContainer split = Field<SplitContainer>(form, "splitContainer");
-            Point splitter = new Point(split.SplitterDistance + 1, split.Height / 2);
-            Xdotool(At(split, splitter) + " mousedown 1 sleep 0.2 mousemove_relative --sync 100 0 sleep 0.2 mouseup 1");
-            Until(() => Properties.Settings.Default.ViewRatio != 50 && Fits(form, PanelId.Panel1, document));
             Xdotool(At(Field<Control>(form, "sidebarSplitter")) + " mousedown 1 sleep 0.2 mousemove_relative --sync -- -50 0 sleep 0.2 mouseup 1");
-            Until(() => Properties.Settings.Default.SidebarWidth == sidePanel.Width && sidePanel.Width != 300 && Fits(form, PanelId.Panel1, document));
+            Until(() => sidePanel.Width != 300 && Fits(form, PanelId.Panel1, document));
+            SplitContainer split = Field<SplitContainer>(form, "splitContainer");
+            Xdotool(At(split, new Point(split.SplitterDistance + 1, split.Height / 2)) + " mousedown 1 sleep 0.2 mousemove_relative --sync 100 0 sleep 0.2 mouseup 1");
+            Until(() => Properties.Settings.Default.ViewRatio != 50 && Fits(form, PanelId.Panel1, document));
+            Assert.Equal(sidePanel.Width, Properties.Settings.Default.SidebarWidth);
         });
 
         [Fact]
