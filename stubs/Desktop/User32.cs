@@ -26,7 +26,7 @@ namespace Desktop
         const uint WINEVENT_SKIPOWNPROCESS = 0x2;
         const uint WM_CLOSE = 0x10, WM_MDIACTIVATE = 0x222;
         // Pseudo process ids: the stand-in MDI program's windows, and all others (the program's).
-        public const uint MdiProgramProcessId = 1, ProgramProcessId = 2;
+        const uint MdiProgramProcessId = 1, ProgramProcessId = 2;
 
         delegate int WindowFunction(IntPtr hwnd);
         delegate IntPtr WindowHandleFunction(IntPtr hwnd);
