@@ -46,7 +46,13 @@ namespace Tabs4MDI
 
                 // Upgrade carries user settings such as tab widths and title patterns over from a
                 // previous build's config. Without it a new build starts again from the defaults.
-                Properties.Settings.Default.Upgrade();
+                // It runs once a build, so later starts keep the changes made in this build.
+                if (Properties.Settings.Default.UpgradeRequired)
+                {
+                    Properties.Settings.Default.Upgrade();
+                    Properties.Settings.Default.UpgradeRequired = false;
+                    Properties.Settings.Default.Save();
+                }
 
                 Application.EnableVisualStyles();
                 Application.SetCompatibleTextRenderingDefault(false);

@@ -257,7 +257,7 @@ namespace Tabs4MDI {
             // Side panel tabs show only Close. Tabs in the two views show every item.
             item.Visible = (item == closeToolStripMenuItem) || m_selectedTab.Parent != sidePanelTabs;
           }
-          tabContextMenuStrip.Show(m_selectedTab, e.Location);
+          tabContextMenuStrip.Show(clickedTabControl, e.Location);
           break;
       }
 

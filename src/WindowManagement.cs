@@ -110,10 +110,11 @@ namespace Tabs4MDI
         {
             NativeMethods.RECT curSize;
             NativeMethods.GetWindowRect(hwnd, out curSize);
+            // GetWindowRect gives screen coordinates; x and y are in the parent's client coordinates.
+            NativeMethods.MapWindowPoints(IntPtr.Zero, NativeMethods.GetParent(hwnd), ref curSize, 2);
 
-            // The RECT is compared directly against the size arguments, so the move is skipped
-            // when nothing has changed.
-            if (curSize.Left != x || curSize.Top != y || curSize.Right != cx || curSize.Bottom != cy)
+            // The move is skipped when the position and size have not changed.
+            if (curSize.Left != x || curSize.Top != y || curSize.Right - curSize.Left != cx || curSize.Bottom - curSize.Top != cy)
             {
                 NativeMethods.SetWindowPos(hwnd, 
                     IntPtr.Zero, // Ignored because the z-order is kept

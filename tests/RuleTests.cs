@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Drawing;
 using System.Windows.Forms;
 using Desktop;
 using Xunit;
@@ -62,6 +63,15 @@ namespace Tabs4MDI.Tests
             window.Show();
             int style, exStyle;
             Assert.False(new WindowManagement().MakeWindowBorderless(window.Handle, out style, out exStyle));
+        });
+
+        [Fact]
+        public void SetWindowPosResizesWindowToTheGivenSize() => Run(() =>
+        {
+            Form window = new Form { FormBorderStyle = FormBorderStyle.None, StartPosition = FormStartPosition.Manual, Bounds = new Rectangle(10, 10, 100, 100) };
+            window.Show();
+            new WindowManagement().SetWindowPos(window.Handle, 10, 10, 110, 110);
+            Assert.Equal(new Rectangle(10, 10, 110, 110), window.Bounds);
         });
     }
 }

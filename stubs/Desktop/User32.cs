@@ -38,6 +38,7 @@ namespace Desktop
         delegate int GetWindowLongFunction(IntPtr hwnd, int index);
         delegate int SetWindowLongFunction(IntPtr hwnd, int index, int value);
         delegate int SetWindowPosFunction(IntPtr hwnd, IntPtr after, int x, int y, int cx, int cy, uint flags);
+        delegate int MapWindowPointsFunction(IntPtr from, IntPtr to, IntPtr points, uint count);
         delegate IntPtr SetWinEventHookFunction(uint min, uint max, IntPtr module, IntPtr proc, uint processId, uint threadId, uint flags);
         delegate int PostMessageFunction(IntPtr hwnd, uint message, IntPtr wParam, IntPtr lParam);
         delegate IntPtr SetParentFunction(IntPtr hwnd, IntPtr parent);
@@ -86,6 +87,7 @@ namespace Desktop
             Register("SetWindowLong", (SetWindowLongFunction)SetWindowLong);
             Register("SetWindowPos", (SetWindowPosFunction)SetWindowPos);
             Register("GetWindowRect", (WindowPointerFunction)GetWindowRect);
+            Register("MapWindowPoints", (MapWindowPointsFunction)MapWindowPoints);
             Register("GetWindowThreadProcessId", (WindowPointerFunction)GetWindowThreadProcessId);
             Register("SetWinEventHook", (SetWinEventHookFunction)SetWinEventHook);
             Register("UnhookWinEvent", (WindowFunction)(hook => hooks.Remove(hook) ? 1 : 0));
@@ -246,6 +248,22 @@ namespace Desktop
             Rectangle bounds = ScreenBounds(Find(hwnd));
             Marshal.Copy(new[] { bounds.Left, bounds.Top, bounds.Right, bounds.Bottom }, 0, rect, 4);
             return 1;
+        }
+
+        // Points are in the client coordinates of a window, or in screen coordinates for no window.
+        static int MapWindowPoints(IntPtr from, IntPtr to, IntPtr points, uint count)
+        {
+            Point origin(IntPtr hwnd) => hwnd == IntPtr.Zero ? Point.Empty : Find(hwnd).PointToScreen(Point.Empty);
+            int dx = origin(from).X - origin(to).X, dy = origin(from).Y - origin(to).Y;
+            int[] values = new int[count * 2];
+            Marshal.Copy(points, values, 0, values.Length);
+            for (int i = 0; i < values.Length; i += 2)
+            {
+                values[i] += dx;
+                values[i + 1] += dy;
+            }
+            Marshal.Copy(values, 0, points, values.Length);
+            return (dx & 0xFFFF) | (dy << 16);
         }
 
         // A window belongs to the MDI program when the nearest form that holds it is one of its types.

@@ -20,6 +20,7 @@ typedef intptr_t H;
   X(int, SetWindowLong, (H w, int index, int value), (w, index, value)) \
   X(int, SetWindowPos, (H w, H after, int x, int y, int cx, int cy, unsigned flags), (w, after, x, y, cx, cy, flags)) \
   X(int, GetWindowRect, (H w, int *rect), (w, rect)) \
+  X(int, MapWindowPoints, (H from, H to, int *points, unsigned count), (from, to, points, count)) \
   X(unsigned, GetWindowThreadProcessId, (H w, unsigned *pid), (w, pid)) \
   X(H, SetWinEventHook, (unsigned min, unsigned max, H module, void *proc, unsigned pid, unsigned tid, unsigned flags), \
     (min, max, module, proc, pid, tid, flags)) \
