@@ -254,7 +254,8 @@ namespace Desktop
         static int MapWindowPoints(IntPtr from, IntPtr to, IntPtr points, uint count)
         {
             Point origin(IntPtr hwnd) => hwnd == IntPtr.Zero ? Point.Empty : Find(hwnd).PointToScreen(Point.Empty);
-            int dx = origin(from).X - origin(to).X, dy = origin(from).Y - origin(to).Y;
+            Point fromOrigin = origin(from), toOrigin = origin(to);
+            int dx = fromOrigin.X - toOrigin.X, dy = fromOrigin.Y - toOrigin.Y;
             int[] values = new int[count * 2];
             Marshal.Copy(points, values, 0, values.Length);
             for (int i = 0; i < values.Length; i += 2)
