@@ -53,7 +53,7 @@ namespace Tabs4MDI
 
     internal interface ITabFormFactory
     {
-        ITabForm Create(IntPtr mdiParentHwnd, ITabFormPresenterFactory presenterFactory, IWindowManagement windowMangement);
+        ITabForm Create(IntPtr mdiParentHwnd, ITabFormPresenterFactory presenterFactory, IWindowManagement windowManagement);
     }
 
     /// <summary>

@@ -28,7 +28,7 @@ namespace Tabs4MDI
         /// hook.
         /// </summary>
         IntPtr MonitorWindowEvents(NativeMethods.WinEventDelegate hookCallback, IntPtr hWnd);
-        IntPtr MonitorWindowLifetimeEvents(NativeMethods.WinEventDelegate hookCallbackd);
+        IntPtr MonitorWindowLifetimeEvents(NativeMethods.WinEventDelegate hookCallback);
         void StopMonitoringWindowEvents(IntPtr hook);
         Rectangle GetWindowRect(IntPtr hwnd);
         void CloseWindow(IntPtr hwnd);

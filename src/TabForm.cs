@@ -44,12 +44,12 @@ namespace Tabs4MDI {
     /// Creates the handles of all three tab controls before any tab is added; the form's own handle
     /// and the presenter come later, in Shown.
     /// </summary>
-    internal TabForm(IntPtr mdiParentHwnd, ITabFormPresenterFactory presenterFactory, IWindowManagement windowMangement) {
+    internal TabForm(IntPtr mdiParentHwnd, ITabFormPresenterFactory presenterFactory, IWindowManagement windowManagement) {
       InitializeComponent();
 
       m_mdiParentHwnd = mdiParentHwnd;
       m_presenterFactory = presenterFactory;
-      m_windowManagement = windowMangement;
+      m_windowManagement = windowManagement;
 
       m_tabControls = new Dictionary<PanelId, TabControl>() {
         { PanelId.Panel1, panel1Tabs }, { PanelId.Panel2, panel2Tabs }, { PanelId.SidePanel, sidePanelTabs }

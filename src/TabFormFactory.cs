@@ -4,9 +4,9 @@ namespace Tabs4MDI
 {
     internal class TabFormFactory : ITabFormFactory
     {
-        public ITabForm Create(IntPtr mdiParentHwnd, ITabFormPresenterFactory presenterFactory, IWindowManagement windowMangement)
+        public ITabForm Create(IntPtr mdiParentHwnd, ITabFormPresenterFactory presenterFactory, IWindowManagement windowManagement)
         {
-            return new TabForm(mdiParentHwnd, presenterFactory, windowMangement);
+            return new TabForm(mdiParentHwnd, presenterFactory, windowManagement);
         }
     }
 }
