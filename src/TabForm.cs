@@ -130,9 +130,9 @@ namespace Tabs4MDI {
     }
 
     public Rectangle GetTabRect(string key) {
-      Control tabPage = FindPage(key)?.Parent;
-      if (tabPage != null) {
-        return new Rectangle(tabPage.Left, tabPage.Top, tabPage.Width, tabPage.Height);
+      Control tabControl = FindPage(key)?.Parent;
+      if (tabControl != null) {
+        return new Rectangle(tabControl.Left, tabControl.Top, tabControl.Width, tabControl.Height);
       }
       return new Rectangle();
     }
@@ -266,7 +266,7 @@ namespace Tabs4MDI {
     private void layoutSelectionPanel_LayoutChanged(object sender, EventArgs e) {
       // Read the ratio before Panel2Collapsed changes. While collapsed, CalculateCurrentViewRatio
       // falls back to the saved ViewRatio.
-      double old2SplitterRatio = CalculateCurrentViewRatio();
+      double oldSplitterRatio = CalculateCurrentViewRatio();
 
       // Panel2 collapses for the Single layout and shows again for Horizontal and Vertical.
       splitContainer.Panel2Collapsed = layoutSelectionPanel.SelectedLayout == LayoutSelectionPanel.LayoutStyle.Single;
@@ -284,11 +284,11 @@ namespace Tabs4MDI {
           splitContainer.Orientation = Orientation.Horizontal;
           // Keep the same fraction when the orientation flips. Example: a ratio of 0.4 and a
           // height of 500 give a distance of 200.
-          splitContainer.SplitterDistance = (int)(splitContainer.Height * old2SplitterRatio);
+          splitContainer.SplitterDistance = (int)(splitContainer.Height * oldSplitterRatio);
           break;
         case LayoutSelectionPanel.LayoutStyle.Vertical:
           splitContainer.Orientation = Orientation.Vertical;
-          splitContainer.SplitterDistance = (int)(splitContainer.Width * old2SplitterRatio);
+          splitContainer.SplitterDistance = (int)(splitContainer.Width * oldSplitterRatio);
           break;
       }
 
@@ -296,10 +296,10 @@ namespace Tabs4MDI {
       if (!splitContainer.Panel2Collapsed && m_collapsedTabs.Count > 0) {
         // ToArray takes a snapshot before the loop removes pages from panel1Tabs. Tabs closed
         // while collapsed are simply absent.
-        var ltp = panel1Tabs.TabPages.Cast<TabPage>().Where(tp => m_collapsedTabs.Contains(tp.Name)).ToArray();
+        var collapsedPages = panel1Tabs.TabPages.Cast<TabPage>().Where(tp => m_collapsedTabs.Contains(tp.Name)).ToArray();
         m_collapsedTabs.Clear();
-        panel2Tabs.TabPages.AddRange(ltp);
-        foreach (var tp in ltp) {
+        panel2Tabs.TabPages.AddRange(collapsedPages);
+        foreach (var tp in collapsedPages) {
           panel1Tabs.TabPages.Remove(tp);
         }
       }
@@ -394,9 +394,9 @@ namespace Tabs4MDI {
     }
 
     private TabPage FindPage(string key) {
-      foreach (TabControl panel in m_tabControls.Values) {
-        if (panel.TabPages.ContainsKey(key)) {
-          return panel.TabPages[key];
+      foreach (TabControl tabControl in m_tabControls.Values) {
+        if (tabControl.TabPages.ContainsKey(key)) {
+          return tabControl.TabPages[key];
         }
       }
       return null;
@@ -408,12 +408,12 @@ namespace Tabs4MDI {
 
     private void sidePanelTabs_SizeChanged(object sender, EventArgs e) {
       // https://social.msdn.microsoft.com/Forums/en-US/83806d4e-f97a-4d52-ad76-8ef8fe4570ae/at-net-how-to-resize-tabpage-header-width-in-owner-drawn-mode-?forum=csharpgeneral
-      TabControl tab = sender as TabControl;
-      var tabSize = tab.ItemSize;
-      tabSize.Width = tab.Width;
+      TabControl tabControl = sender as TabControl;
+      var tabSize = tabControl.ItemSize;
+      tabSize.Width = tabControl.Width;
       // small changes to width might not trigger TabControl.OnLayout() properly because on an internal paint of the TabControl and sometimes lead to empty tab headers.
-      if (Math.Abs(tab.ItemSize.Width - tabSize.Width) > 5) {
-        tab.ItemSize = tabSize;
+      if (Math.Abs(tabControl.ItemSize.Width - tabSize.Width) > 5) {
+        tabControl.ItemSize = tabSize;
       }
     }
 
