@@ -18,7 +18,7 @@ namespace Tabs4MDI
         void ResizeForm(int width, int height);
 
         event EventHandler<EventArgs<string>> TabSelected;
-        event EventHandler<EventArgs<Tabs4MDI.PanelId>> PanelSizeChanged;
+        event EventHandler<EventArgs<PanelId>> PanelSizeChanged;
         event EventHandler<EventArgs<string>> TabAdded;
         event EventHandler<EventArgs<string>> TabRemoved;
         event EventHandler<EventArgs<string>> CloseTab;

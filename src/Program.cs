@@ -12,7 +12,7 @@ namespace Tabs4MDI
     /// </summary>
     static class Program
     {
-        static readonly NLog.Logger logger = NLog.LogManager.GetCurrentClassLogger();
+        static readonly Logger logger = LogManager.GetCurrentClassLogger();
         /// <summary>
         /// The main entry point for the application.
         /// </summary>

@@ -31,10 +31,10 @@ namespace Tabs4MDI {
     private ITabFormPresenter m_presenter;
     private readonly HashSet<string> m_collapsedTabs = new HashSet<string>();
     /// <summary>
-    /// The callback runs on a thread-pool thread and saves the settings object it is given. Due
-    /// time and period of -1 keep it idle until SaveSplitterPosition arms it.
+    /// The callback runs on a thread-pool thread and saves the settings object it is given. An
+    /// infinite due time and period keep it idle until SaveSplitterPosition arms it.
     /// </summary>
-    private readonly System.Threading.Timer m_saveTimer = new System.Threading.Timer(settings => (settings as Properties.Settings)?.Save(), Properties.Settings.Default, -1, -1);
+    private readonly System.Threading.Timer m_saveTimer = new System.Threading.Timer(settings => (settings as Properties.Settings)?.Save(), Properties.Settings.Default, Timeout.Infinite, Timeout.Infinite);
 
     #endregion Fields
 
@@ -331,7 +331,7 @@ namespace Tabs4MDI {
       Properties.Settings.Default.ViewRatio = (int)(CalculateCurrentViewRatio() * 100.0);
       Properties.Settings.Default.SidebarWidth = sidePanel.Width;
       // Settings.Default.Save() isn't immediate, so we must not try to save all those changes..
-      m_saveTimer?.Change(5000, -1);
+      m_saveTimer?.Change(5000, Timeout.Infinite);
     }
 
     private void splitContainer_SplitterMoved(object sender, SplitterEventArgs e) {
